@@ -14,4 +14,9 @@ public static class GameObjectExtensions
     {
         return target.activeInHierarchy;
     }
+
+    public static PhotonView GetPhotonView(this GameObject go)
+    {
+        return go.GetComponent<PhotonView>();
+    }
 }

@@ -1,0 +1,13 @@
+namespace ExitGames.Client.GUI
+{
+    /// <summary>
+    /// The shapes GizmoTypeDrawer.Draw can draw.
+    /// </summary>
+    public enum GizmoType
+    {
+        WireSphere,
+        Sphere,
+        WireCube,
+        Cube
+    }
+}
