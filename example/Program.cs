@@ -16,6 +16,9 @@ public static partial class Scenes {
 	public static void Main(string[] args) {
 		string scene = args.Length > 0 ? args[0] : "room_start";
 		int seconds = args.Length > 1 ? int.Parse(args[1], CultureInfo.InvariantCulture) : 6;
+		// What the name screen would have saved, and the mouse held right of the screen's centre.
+		if (!PlayerPrefs.HasKey("name")) PlayerPrefs.SetString("name", "player");
+		Input.mousePosition = new Vector3(Screen.width * 0.75f, Screen.height / 2f, 0);
 		Open(scene);
 		for (int s = 1; s <= seconds; s++) {
 			Engine.Run(1, Frame);
@@ -32,6 +35,7 @@ public static partial class Scenes {
 			ready = true;
 			Engine.Scene("room_start", RoomStart);
 			Engine.Scene("room_craft", RoomCraft);
+			Engine.Scene("room_game", RoomGame);
 			Prefabs();
 		}
 		Application.LoadLevel(scene);

@@ -86,6 +86,10 @@ public class ScrBox : Photon.MonoBehaviour {
                     player.GetComponent<Player_Control>().player_Addrotate += addRotate;
                 }
             }
+            // The hero part runs the link check for its own raft.
+            if (typebox == ScrType.type_box.hero) {
+                StartCoroutine(ChackToHero());
+            }
         }
     }
     /// <summary>

@@ -13,7 +13,7 @@ using System.Reflection;
 namespace UnityEngine {
 	public class Object {
 		static int nextId;
-		internal readonly int id = ++nextId;
+		internal int id = ++nextId;
 		internal bool destroyed;
 		string objectName = "";
 		public string name {
@@ -26,7 +26,11 @@ namespace UnityEngine {
 		public static implicit operator bool(Object o) { return !Dead(o); }
 		public override bool Equals(object o) { return ReferenceEquals(this, o); }
 		public override int GetHashCode() { return id; }
-		internal Object Copy() { return (Object)MemberwiseClone(); }
+		internal Object Copy() {
+			Object copy = (Object)MemberwiseClone();
+			copy.id = ++nextId;
+			return copy;
+		}
 
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) {
 			GameObject clone = Engine.Clone((GameObject)original);

@@ -18,6 +18,7 @@ public abstract class SceneTest : IDisposable {
 		Application.platform = RuntimePlatform.LinuxPlayer;
 		Screen.width = 1920;
 		Screen.height = 1080;
+		Input.mousePosition = Vector3.zero;
 		UnityEngine.Random.InitState(7);
 	}
 	public void Dispose() { Console.SetOut(console); }
