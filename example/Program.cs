@@ -27,6 +27,7 @@ public static partial class Scenes {
 				if (t.enabled && t.text != "") Console.WriteLine("  " + t.name + ": " + t.text);
 			}
 		}
+		Engine.Quit();
 	}
 
 	/// <summary>Loads a scene as Application.LoadLevel does, after one frame; its scripts start on the next.</summary>

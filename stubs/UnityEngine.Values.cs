@@ -118,7 +118,8 @@ namespace UnityEngine {
 	}
 
 	public static class Mathf {
-		public const float Rad2Deg = 57.29578f, Deg2Rad = 0.017453292f;
+		public const float Rad2Deg = 57.29578f;
+		internal const float Deg2Rad = 0.017453292f;
 		/// <summary>Halves go to the even integer, as in Unity.</summary>
 		public static float Round(float f) { return MathF.Round(f); }
 		public static float Atan2(float y, float x) { return MathF.Atan2(y, x); }
@@ -131,7 +132,7 @@ namespace UnityEngine {
 		/// <summary>The top is excluded.</summary>
 		public static int Range(int min, int max) { return max > min ? rng.Next(min, max) : min; }
 		/// <summary>The top is included.</summary>
-		public static float Range(float min, float max) { return min + (float)rng.NextDouble() * (max - min); }
+		public static float Range(float min, float max) { return min + rng.Next(0, (1 << 24) + 1) / (float)(1 << 24) * (max - min); }
 		public static int RandomRange(int min, int max) { return Range(min, max); }
 		public static Quaternion rotation { get { return Quaternion.Euler(new Vector3(Range(0f, 360f), Range(0f, 360f), Range(0f, 360f))); } }
 		public static Vector2 insideUnitCircle {

@@ -361,6 +361,12 @@ namespace UnityEngine {
 			Input.Clear();
 		}
 
+		/// <summary>Quits as the player does: OnApplicationQuit to the scene's scripts, then the scene is destroyed.</summary>
+		public static void Quit() {
+			Broadcast("OnApplicationQuit");
+			foreach (GameObject go in objects.ToArray()) DestroyNow(go);
+		}
+
 		internal static IEnumerable<GameObject> Live() { return objects.ToArray(); }
 		static bool Alive(MonoBehaviour b) { return !b.destroyed && b.gameObject.activeInHierarchy; }
 		static MonoBehaviour[] Behaviours(bool startedOnly) {

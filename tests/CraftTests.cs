@@ -23,8 +23,10 @@ public class CraftTests : SceneTest {
 		Scr_Mobile_Tud.In.OnPointerDown(new PointerEventData { position = new Vector2(100, 100) });
 		Scr_Mobile_Tud.In.OnDrag(new PointerEventData { position = new Vector2(100 + dx, 100) });
 	}
-	static void Choose(string part) {
+	static void Place(string part, float x) {
 		Scr_Mobile_Tud.In.item_obj = (GameObject)Resources.Load(part);
+		Marker.position = new Vector3(x, 0, 0);
+		Scr_Mobile_Tud.In.btnCraft();
 	}
 
 	[Fact]
@@ -116,19 +118,15 @@ public class CraftTests : SceneTest {
 	[Fact]
 	public void PlacingAddsThePartWithinTheBudgetOnTheGridOnly() {
 		OpenCraft();
-		Choose("gun01");
-		Marker.position = new Vector3(2, 0, 0);
 		Scr_Mobile_Tud.In.btnRot();
-		Scr_Mobile_Tud.In.btnCraft();
+		Place("gun01", 2);
 		Engine.Step(Scenes.Frame);
 		Assert.Equal("gun01 (2.00, 0.00, 0.00) 270", Parts()[0]);
 		Assert.Equal(50, Craft.point);
 
-		Marker.position = new Vector3(20, 0, 0);
-		Scr_Mobile_Tud.In.btnCraft();
+		Place("gun01", 20);
 		Craft.point = 110;
-		Marker.position = new Vector3(3, 0, 0);
-		Scr_Mobile_Tud.In.btnCraft();
+		Place("gun01", 3);
 		Engine.Step(Scenes.Frame);
 		Assert.Equal(5, Raft.childCount);
 		Assert.Equal(110, Craft.point);
@@ -150,10 +148,8 @@ public class CraftTests : SceneTest {
 	[Fact]
 	public void SavedLayoutIsRebuiltAndAnOverBudgetOneIsNotSaved() {
 		OpenCraft();
-		Choose("armor00");
-		Marker.position = new Vector3(2, 0, 0);
 		Scr_Mobile_Tud.In.btnRot();
-		Scr_Mobile_Tud.In.btnCraft();
+		Place("armor00", 2);
 		Engine.Step(Scenes.Frame);
 		string[] layout = Parts();
 		Craft.Play_Save();
@@ -167,9 +163,7 @@ public class CraftTests : SceneTest {
 		Assert.Equal("47/120", Craft.txt_point.text);
 
 		for (int x = 3; x < 11; x++) {
-			Choose("armor00");
-			Marker.position = new Vector3(x, 0, 0);
-			Scr_Mobile_Tud.In.btnCraft();
+			Place("armor00", x);
 			Craft.point = 0;
 		}
 		Engine.Step(Scenes.Frame);
