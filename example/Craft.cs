@@ -52,6 +52,14 @@ public static partial class Scenes {
 	}
 
 	static GameObject Part(string name, ScrType.type_box type, int point, float hp, Action<GameObject> fit = null) {
+		GameObject go = Piece(name, type, point, hp);
+		fit?.Invoke(go);
+		Resources.Register(name, go);
+		return go;
+	}
+
+	/// <summary>A raft part on layer "box": sprite, collider, PhotonView and ScrBox linking on all four sides.</summary>
+	static GameObject Piece(string name, ScrType.type_box type, int point, float hp) {
 		GameObject go = Obj(name);
 		go.layer = LayerMask.NameToLayer("box");
 		go.AddComponent<SpriteRenderer>().sprite = new Sprite { name = name };
@@ -63,23 +71,13 @@ public static partial class Scenes {
 		part.hp = hp;
 		part.typedir = allSides;
 		part.layerBox = Mask("box", "box_kill");
-		fit?.Invoke(go);
-		Resources.Register(name, go);
 		return go;
 	}
 
 	/// <summary>A raft's hero part: its box container, the name canvas and the sensor.</summary>
 	static Player_Control Raft(string name) {
-		GameObject go = Obj(name, tag: "Player");
-		go.layer = LayerMask.NameToLayer("box");
-		go.AddComponent<SpriteRenderer>().sprite = new Sprite();
-		go.AddComponent<Collider2D>();
-		go.AddComponent<PhotonView>();
-		ScrBox part = go.AddComponent<ScrBox>();
-		part.typebox = hero;
-		part.hp = 30;
-		part.typedir = allSides;
-		part.layerBox = Mask("box", "box_kill");
+		GameObject go = Piece(name, hero, 0, 30);
+		go.tag = "Player";
 		Player_Control raft = go.AddComponent<Player_Control>();
 		raft.box = Obj("box", go).transform;
 		raft.ui_canvas = Obj("canvas", go, 0, 1.5f).transform;
