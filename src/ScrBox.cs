@@ -27,9 +27,9 @@ public class ScrBox : Photon.MonoBehaviour {
         object[] data2 = photonView.instantiationData;
         // Hero parts own themselves. For other parts, if the owner view is not found yet, the
         // lookup is retried once after 5 seconds.
-        if (typebox != ScrType.type_box.hero && PhotonView.Find((int)data2[0]) != null) {
+        if (typebox != ScrType.type_box.hero) {
             int dat = (int)data2[0];
-            player = PhotonView.Find(dat).gameObject;
+            player = PhotonView.Find(dat) ? PhotonView.Find(dat).gameObject : null;
 
             if (player != null) {
                 transform.SetParent(player.GetComponent<Player_Control>().box.transform, false);
@@ -75,8 +75,8 @@ public class ScrBox : Photon.MonoBehaviour {
         this.gameObject.name = gameObject.name.Replace("(Clone)", string.Empty).Trim();
         // Starting hp becomes the maximum.
         hpmax = hp;
-        // Only the owner adds the crate's bonuses. OnDestroy removes them again whenever player is
-        // set, so the add and the subtract must stay paired.
+        // Only the owner adds the crate's bonuses. OnDestroy removes them again on the owner when
+        // player is set, so the add and the subtract must stay paired.
         if (photonView.isMine) {
             if (typebox == ScrType.type_box.hero && !transform.GetComponent<Player_Control>().ai) {
                 ToHero = true;
@@ -141,6 +141,7 @@ public class ScrBox : Photon.MonoBehaviour {
             for (int i = 0; i < transform.GetComponent<Player_Control>().box.transform.childCount; i++) {
                 if (!transform.GetComponent<Player_Control>().box.transform.GetChild(i).GetComponent<ScrBox>().ToHero && !transform.GetComponent<Player_Control>().reBox) {
                     PhotonNetwork.Destroy(transform.GetComponent<Player_Control>().box.transform.GetChild(i).gameObject);
+                    i--;
                 }
                 yield return new WaitForSeconds(0.1f);
             }
@@ -182,7 +183,7 @@ public class ScrBox : Photon.MonoBehaviour {
             Scr_InventoryCraft.In.point -= point;
         }
         // Reverses the speed and rotate bonuses that Start added to the owner.
-        if (typebox != ScrType.type_box.hero && player != null) {
+        if (photonView.isMine && typebox != ScrType.type_box.hero && player != null) {
             player.GetComponent<Player_Control>().player_Addspeed -= addSpeed;
             player.GetComponent<Player_Control>().player_Addrotate -= addRotate;
         }

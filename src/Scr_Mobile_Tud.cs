@@ -27,9 +27,6 @@ public class Scr_Mobile_Tud : MonoBehaviour,IPointerDownHandler,IDragHandler {
 		brgin_point 	= eventData.position;
 	}
 	public void btnCraft(){
-		// Clears any part already under the marker first, so a placed part replaces the part under
-		// the marker.
-		btnDele ();
 		RaycastHit2D hit2D1 = Physics2D.Raycast(Scr_InventoryCraft.In.draggingGameObject.transform.position,Vector2.zero,1,layer);
 		// Parts are placed only when the marker sits over the border layer and the part's points
 		// still fit the budget.
@@ -38,6 +35,9 @@ public class Scr_Mobile_Tud : MonoBehaviour,IPointerDownHandler,IDragHandler {
 			if (item_obj != null) {
 				Debug.Log (item_obj.name);
 				if (item_obj.GetComponent<ScrBox> ().point + Scr_InventoryCraft.In.point <= Scr_InventoryCraft.In.point_max) {
+					// Clears any part already under the marker, so a placed part replaces the part
+					// under the marker.
+					btnDele ();
 					Scr_InventoryCraft.In.point += item_obj.GetComponent<ScrBox> ().point;
 					GameObject obj = Instantiate (Resources.Load (item_obj.name), Scr_InventoryCraft.In.draggingGameObject.transform.position, Scr_InventoryCraft.In.draggingGameObject.transform.rotation) as GameObject;
 					obj.transform.SetParent (GameObject.FindGameObjectWithTag ("Player").transform.GetComponent<Player_Control> ().box, true);

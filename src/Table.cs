@@ -85,8 +85,11 @@ public class Table : MonoBehaviour
 					info_player_obj [j].GetComponent<Text> ().text = string.Empty;
 				}
 			} else {
-				// Outside a room the first row shows the connection state instead.
+				// Outside a room the first row shows the connection state instead, and the others are empty.
 				info_player_obj[0].GetComponent<Text> ().text = PhotonNetwork.connectionStateDetailed.ToString();
+				for (int k = 1; k < info_player_obj.Length; k++) {
+					info_player_obj [k].GetComponent<Text> ().text = string.Empty;
+				}
 			}
 			yield return new WaitForSeconds(3);
 

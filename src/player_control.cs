@@ -244,7 +244,7 @@ public class Player_Control : Photon.MonoBehaviour {
 
     /// <summary>
     /// Hides the crates of rafts more than 40 units from the camera target. dispSpeed is the
-    /// per-frame speed estimate between calls that run one second apart.
+    /// speed per second between calls that run one second apart.
     /// </summary>
     void disrobot() {
         if (Vector3.Distance(FollowTarget.In.transform.position, transform.position) > 40) {
@@ -252,7 +252,7 @@ public class Player_Control : Photon.MonoBehaviour {
         } else {
             box.gameObject.active = true;
         }
-        dispSpeed = ((transform.position - lastPosition).magnitude) / Time.deltaTime;
+        dispSpeed = ((transform.position - lastPosition).magnitude) / 1f;
         lastPosition = transform.position;
     }
     void setScore() {

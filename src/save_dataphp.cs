@@ -32,5 +32,6 @@ public class save_dataphp : MonoBehaviour {
             Debug.Log(www.downloadHandler.text);
             byte[] results = www.downloadHandler.data;
         }
+        www.Dispose();
     }
 }

@@ -30,6 +30,7 @@ namespace UnityEngine.Networking {
 			});
 			return op;
 		}
+		public void Dispose() { }
 	}
 	public class DownloadHandler {
 		public string text;

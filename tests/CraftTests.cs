@@ -127,6 +127,7 @@ public class CraftTests : SceneTest {
 		Place("gun01", 20);
 		Craft.point = 110;
 		Place("gun01", 3);
+		Place("gun01", 1);
 		Engine.Step(Scenes.Frame);
 		Assert.Equal(5, Raft.childCount);
 		Assert.Equal(110, Craft.point);

@@ -275,6 +275,16 @@ public class GameTests : SceneTest {
 		Assert.Equal(stays, (bool)local.box.Find("box3,0"));
 	}
 
+	[Fact]
+	public void ACrateWhoseRaftIsNotFoundIsLookedUpAgainAfter5sThenRemoved() {
+		OpenGame();
+		GameObject crate = PhotonNetwork.Instantiate("box00", Vector3.zero, Quaternion.identity, 0, new object[] { -1 });
+		Run(4);
+		Assert.True(crate);
+		Run(2);
+		Assert.False(crate);
+	}
+
 	[Theory]
 	[InlineData(true, false)]
 	[InlineData(false, true)]
