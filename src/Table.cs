@@ -85,7 +85,8 @@ public class Table : MonoBehaviour
 					info_player_obj [j].GetComponent<Text> ().text = string.Empty;
 				}
 			} else {
-				// Outside a room the first row shows the connection state instead, and the others are empty.
+				// Outside a room the first row shows the connection state instead, and the other rows
+				// are empty.
 				info_player_obj[0].GetComponent<Text> ().text = PhotonNetwork.connectionStateDetailed.ToString();
 				for (int k = 1; k < info_player_obj.Length; k++) {
 					info_player_obj [k].GetComponent<Text> ().text = string.Empty;
