@@ -128,11 +128,11 @@ public class Player_Control : Photon.MonoBehaviour {
     /// exists. Returns true only when something was spawned.
     /// </summary>
     public bool ins_box(int row, int col) {
-        string list_q = "box" + row.ToString() + "," + col.ToString();
-        if (!box.Find(list_q)) {
+        string cell_name = "box" + row.ToString() + "," + col.ToString();
+        if (!box.Find(cell_name)) {
             // The raft's view ID is passed as instantiation data so ScrBox can find its owner raft
             // on every client.
-            object[] data2 = new object[1] { GetComponent<PhotonView>().viewID };
+            object[] data = new object[1] { GetComponent<PhotonView>().viewID };
             string item = "box00";
             // j is 0 to 10. Values 0 to 6 pick a plain crate (7 of 11), 7 to 8 a jet (2 of 11),
             // and 9 to 10 a gun (2 of 11).
@@ -187,12 +187,12 @@ public class Player_Control : Photon.MonoBehaviour {
                     item = Scr_GameData.In.itemGun[Random.RandomRange(0, 3)].gameObject.name;
                 }
             }
-            GameObject box_ = PhotonNetwork.Instantiate(item, new Vector3(row, col, 0), Quaternion.identity, 0, data2);
+            GameObject box_ = PhotonNetwork.Instantiate(item, new Vector3(row, col, 0), Quaternion.identity, 0, data);
             box_.transform.SetParent(box.transform, false);
             box_.GetComponent<ScrBox>().ToHero = true;
             // The name is what ins_box uses to test whether a cell is occupied, so it must stay in
             // the "boxrow,col" format.
-            box_.name = list_q;
+            box_.name = cell_name;
             return true;
         } else {
             return false;
@@ -207,10 +207,10 @@ public class Player_Control : Photon.MonoBehaviour {
         if (Application.loadedLevelName == "room_craft" && ui_canvas != null) {
             ui_canvas.gameObject.active = false;
         } else {
-            object[] data2 = this.photonView.instantiationData;
+            object[] data = this.photonView.instantiationData;
             // Instantiation data is expected as [name, flag]. A flag of 0 means a human player,
             // and any other value means a bot named by data[0].
-            if ((int)data2[1] == 0) {
+            if ((int)data[1] == 0) {
                 ai = false;
                 player_name = this.photonView.owner.NickName;
                 txt_name.text = player_name.ToString();
@@ -219,7 +219,7 @@ public class Player_Control : Photon.MonoBehaviour {
                 ai = true;
                 player_score = Random.Range(0, 100);
                 player_rotate = 40;
-                player_name = data2[0].ToString();
+                player_name = data[0].ToString();
                 txt_name.text = player_name.ToString();
             }
         }
@@ -265,8 +265,8 @@ public class Player_Control : Photon.MonoBehaviour {
         photonView.RPC("aiscore", PhotonTargets.All, player_score);
     }
     [PunRPC]
-    public void aiscore(int arg0) {
-        player_score = arg0;
+    public void aiscore(int score) {
+        player_score = score;
     }
     /// <summary>
     /// Keeps the name label upright while the raft rotates.
@@ -321,9 +321,9 @@ public class Player_Control : Photon.MonoBehaviour {
             transform.position = Vector3.MoveTowards(transform.position, transform.position + transform.right, Time.deltaTime * (player_speed + player_Addspeed));
 
             Vector3 diff = AI_move - transform.position;
-            int angel_ = (int)(Mathf.Atan2(diff.y, diff.x) * Mathf.Rad2Deg);
+            int angle = (int)(Mathf.Atan2(diff.y, diff.x) * Mathf.Rad2Deg);
             // Bots turn toward AI_move at 5% of the player turn rate.
-            transform.rotation = Quaternion.Lerp(transform.rotation, Quaternion.Euler(new Vector3(0, 0, angel_)), (player_rotate + player_Addrotate) * 0.05f * Time.deltaTime);
+            transform.rotation = Quaternion.Lerp(transform.rotation, Quaternion.Euler(new Vector3(0, 0, angle)), (player_rotate + player_Addrotate) * 0.05f * Time.deltaTime);
         }
         // Keeps every raft inside the 150 by 150 arena centred on the origin.
         transform.position = new Vector3(Mathf.Clamp(transform.position.x, -75, 75), Mathf.Clamp(transform.position.y, -75, 75), transform.position.z);

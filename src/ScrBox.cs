@@ -24,12 +24,12 @@ public class ScrBox : Photon.MonoBehaviour {
         if (!photonView.isMine) {
             this.gameObject.layer = LayerMask.NameToLayer("box_kill");
         }
-        object[] data2 = photonView.instantiationData;
+        object[] data = photonView.instantiationData;
         // Hero parts own themselves. For other parts, if the owner view is not found yet, the
         // lookup is retried once after 5 seconds.
         if (typebox != ScrType.type_box.hero) {
-            int dat = (int)data2[0];
-            player = PhotonView.Find(dat) ? PhotonView.Find(dat).gameObject : null;
+            int ownerViewID = (int)data[0];
+            player = PhotonView.Find(ownerViewID) ? PhotonView.Find(ownerViewID).gameObject : null;
 
             if (player != null) {
                 transform.SetParent(player.GetComponent<Player_Control>().box.transform, false);
@@ -53,9 +53,9 @@ public class ScrBox : Photon.MonoBehaviour {
     /// Second lookup for the owner. If it still fails, the owner client removes the orphaned crate.
     /// </summary>
     private void deBox() {
-        object[] data2 = photonView.instantiationData;
-        int dat = (int)data2[0];
-        player = PhotonView.Find(dat) ? PhotonView.Find(dat).gameObject : null;
+        object[] data = photonView.instantiationData;
+        int ownerViewID = (int)data[0];
+        player = PhotonView.Find(ownerViewID) ? PhotonView.Find(ownerViewID).gameObject : null;
 
         if (player != null) {
             transform.SetParent(player.GetComponent<Player_Control>().box.transform, false);
@@ -93,14 +93,14 @@ public class ScrBox : Photon.MonoBehaviour {
         }
     }
     /// <summary>
-    /// Marks this crate as linked if arg0 is within one unit in any of its connecting directions,
-    /// then spreads the link onward to neighbours not yet linked.
+    /// Marks this crate as linked if neighbour is within one unit in any of its connecting
+    /// directions, then spreads the link onward to neighbours not yet linked.
     /// </summary>
-    public void GetBox(GameObject arg0) {
+    public void GetBox(GameObject neighbour) {
         for (int ii = 0; ii < typedir.Length; ii++) {
-            RaycastHit2D[] hit2 = Physics2D.RaycastAll(transform.position + transform.TransformDirection(array_dir[(int)typedir[ii]]), Vector2.zero, (int)layerBox);
-            for (int a = 0; a < hit2.Length; a++) {
-                if (hit2[a].collider != null && hit2[a].collider.gameObject == arg0) {
+            RaycastHit2D[] hits = Physics2D.RaycastAll(transform.position + transform.TransformDirection(array_dir[(int)typedir[ii]]), Vector2.zero, (int)layerBox);
+            for (int a = 0; a < hits.Length; a++) {
+                if (hits[a].collider != null && hits[a].collider.gameObject == neighbour) {
                     ToHero = true;
                 }
             }

@@ -212,25 +212,25 @@ public class Scr_InventoryCraft : MonoBehaviour {
 	/// Rebuilds the inventory panel for one category: 0 box, 1 jet, 2 gun, 3 armor. Any other value
 	/// just empties it.
 	/// </summary>
-	public void getItemCraft(int arg0){//type item 0box 1jet 2gun 3armor
+	public void getItemCraft(int type){//type item 0box 1jet 2gun 3armor
 		for (int i = 0; i < tranform_inven.childCount; i++) {
 			Destroy (tranform_inven.GetChild (i).gameObject);
 		}
-		if (arg0 == 0) {
+		if (type == 0) {
 			for (int i = 0; i < Scr_GameData.In.itemBox.Count; i++) {
 				GameObject a = Instantiate (Resources.Load ("BtnItem"), Vector3.zero, Quaternion.identity) as GameObject;//name prefab item = btnitem
 				a.transform.SetParent (tranform_inven, false);
 				a.transform.GetComponent<ScrBtnBox> ().item_img.sprite = Scr_GameData.In.itemBox [i].GetComponent<SpriteRenderer> ().sprite;
 				a.transform.GetComponent<ScrBtnBox> ().item_obj = Scr_GameData.In.itemBox [i];
 			}
-		} else if (arg0 == 1) {
+		} else if (type == 1) {
 			for (int i = 0; i < Scr_GameData.In.itemJet.Count; i++) {
 				GameObject a = Instantiate (Resources.Load ("BtnItem"), Vector3.zero, Quaternion.identity) as GameObject;//name prefab item = btnitem
 				a.transform.SetParent (tranform_inven, false);
 				a.transform.GetComponent<ScrBtnBox> ().item_img.sprite = Scr_GameData.In.itemJet [i].GetComponent<SpriteRenderer> ().sprite;
 				a.transform.GetComponent<ScrBtnBox> ().item_obj = Scr_GameData.In.itemJet [i];
 			}
-		} else if (arg0 == 2) {
+		} else if (type == 2) {
 			for (int i = 0; i < Scr_GameData.In.itemGun.Count; i++) {
 				GameObject a = Instantiate (Resources.Load ("BtnItem"), Vector3.zero, Quaternion.identity) as GameObject;//name prefab item = btnitem
 				a.transform.SetParent (tranform_inven, false);
@@ -245,7 +245,7 @@ public class Scr_InventoryCraft : MonoBehaviour {
 				a1.GetComponent<Image> ().sprite = Scr_GameData.In.itemGun[i].transform.GetChild(0).GetComponent<SpriteRenderer>().sprite;
 				a1.GetComponent<Image> ().preserveAspect = true;
 			}
-		} else if (arg0 == 3) {
+		} else if (type == 3) {
 			for (int i = 0; i < Scr_GameData.In.itemArmor.Count; i++) {
 				GameObject a = Instantiate (Resources.Load ("BtnItem"), Vector3.zero, Quaternion.identity) as GameObject;//name prefab item = btnitem
 				a.transform.SetParent (tranform_inven, false);
