@@ -88,7 +88,7 @@ public class ScrBox : Photon.MonoBehaviour {
             }
             // The hero part runs the link check for its own raft.
             if (typebox == ScrType.type_box.hero) {
-                StartCoroutine(ChackToHero());
+                StartCoroutine(CheckToHero());
             }
         }
     }
@@ -122,7 +122,7 @@ public class ScrBox : Photon.MonoBehaviour {
     /// Repeating loop: the hero clears every ToHero flag, floods links outward, and then destroys
     /// crates left unlinked unless reBox is set. It restarts itself with no end.
     /// </summary>
-    IEnumerator ChackToHero() {
+    IEnumerator CheckToHero() {
         if (typebox == ScrType.type_box.hero) {
             for (int i = 0; i < transform.GetComponent<Player_Control>().box.childCount; i++) {
                 transform.GetComponent<Player_Control>().box.transform.GetChild(i).GetComponent<ScrBox>().ToHero = false;
@@ -146,7 +146,7 @@ public class ScrBox : Photon.MonoBehaviour {
                 yield return new WaitForSeconds(0.1f);
             }
         }
-        StartCoroutine(ChackToHero());
+        StartCoroutine(CheckToHero());
     }
 
     /// <summary>

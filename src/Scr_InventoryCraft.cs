@@ -51,7 +51,7 @@ public class Scr_InventoryCraft : MonoBehaviour {
 		}
 		// Recounts the points once per second, so parts added or destroyed elsewhere show up in
 		// the budget within a second.
-		InvokeRepeating("getPoingRe", 1, 1);
+		InvokeRepeating("getPointRe", 1, 1);
 	}
 	/// <summary>
 	/// Budget is 120 plus the stored "pointmax", capped at 500 before the two purchase bonuses.
@@ -78,7 +78,7 @@ public class Scr_InventoryCraft : MonoBehaviour {
 	/// Recomputes both the cap and the total from every child of the hero's box; each child must
 	/// carry a ScrBox.
 	/// </summary>
-	void getPoingRe(){
+	void getPointRe(){
 		getPointMax ();
 		point = 0;
 		for (int i = 0; i < hero.GetComponent<Player_Control> ().box.childCount; i++) {
@@ -113,7 +113,7 @@ public class Scr_InventoryCraft : MonoBehaviour {
 	/// writing or leaving the scene.
 	/// </summary>
 	public void Play_Save(){
-		getPoingRe ();
+		getPointRe ();
 		if (point_max > 500) {
 			point_max = 500;
 		}

@@ -9,7 +9,7 @@ public class Scr_Mobile_Tud : MonoBehaviour,IPointerDownHandler,IDragHandler {
 		get { return instance; }
 	}
 	public GameObject item_obj;
-	private Vector3 brgin_point,end_point,touchInput;// mousePosition
+	private Vector3 begin_point,end_point,touchInput;// mousePosition
 	public LayerMask layer;
 	public LayerMask layerBox;
 	public Image img_showitem;
@@ -24,7 +24,7 @@ public class Scr_Mobile_Tud : MonoBehaviour,IPointerDownHandler,IDragHandler {
 
 	}
 	public void OnPointerDown (PointerEventData eventData){
-		brgin_point 	= eventData.position;
+		begin_point 	= eventData.position;
 	}
 	public void btnCraft(){
 		RaycastHit2D hit2D1 = Physics2D.Raycast(Scr_InventoryCraft.In.draggingGameObject.transform.position,Vector2.zero,1,layer);
@@ -64,9 +64,9 @@ public class Scr_Mobile_Tud : MonoBehaviour,IPointerDownHandler,IDragHandler {
 			touchInput 			= Vector3.zero;
 			// Moves are taken in 32-pixel steps: each 32 pixels of finger travel moves the marker
 			// one unit against the drag direction, and the start point resets.
-			if (Vector3.Distance (brgin_point, end_point) > 32) {
-				touchInput 			= (brgin_point - end_point) / 32;
-				brgin_point 		= eventData.position;
+			if (Vector3.Distance (begin_point, end_point) > 32) {
+				touchInput 			= (begin_point - end_point) / 32;
+				begin_point 		= eventData.position;
 			}
 
 			Vector3 input 		= Scr_InventoryCraft.In.draggingGameObject.transform.position - touchInput;
