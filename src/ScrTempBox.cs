@@ -26,12 +26,10 @@ public class ScrTempBox : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Multiplying and dividing by 1 leave a plain Mathf.Round, which sends halves to the even
-	/// integer: 2.5 gives 2.
+	/// Mathf.Round sends halves to the even integer: 2.5 gives 2.
 	/// </summary>
-	public static float RoundToNearestHalfSaferUP2 (float a) {
-		a = Mathf.Round(a * 1f)/ 1f;
-		return a;
+	public static float RoundToNearestWhole (float a) {
+		return Mathf.Round(a);
 	}
 	// Update is called once per frame
 

@@ -179,10 +179,9 @@ public class Scr_InventoryCraft : MonoBehaviour {
 	/// Rounds to the nearest whole unit, so placed parts snap to a one-unit grid. Example: 2.6
 	/// becomes 3 and -1.4 becomes -1.
 	/// </summary>
-	public static	float RoundToNearestHalfSaferUP2(float a)
+	public static	float RoundToNearestWhole(float a)
 	{
-		a = Mathf.Round(a * 1f) / 1f;
-		return a;
+		return Mathf.Round(a);
 	}
 	// Update is called once per frame
 	void Update () {
@@ -192,7 +191,7 @@ public class Scr_InventoryCraft : MonoBehaviour {
 		if (draggingItem) {
 			if (!mobile) {
 				Ray ray = Camera.main.ScreenPointToRay (Input.mousePosition);
-				draggingGameObject.transform.position = new Vector3 (RoundToNearestHalfSaferUP2 (ray.origin.x), RoundToNearestHalfSaferUP2 (ray.origin.y), 0);
+				draggingGameObject.transform.position = new Vector3 (RoundToNearestWhole (ray.origin.x), RoundToNearestWhole (ray.origin.y), 0);
 			}
 		}
 		if (Input.GetButtonDown ("Fire2")) {

@@ -74,7 +74,7 @@ public class Scr_Mobile_Tud : MonoBehaviour,IPointerDownHandler,IDragHandler {
 			// inside the craft area.
 			RaycastHit2D hit = Physics2D.Raycast(input,Vector2.zero,1,layer);
 			if (hit) {
-				Scr_InventoryCraft.In.draggingGameObject.transform.position = new Vector3 (RoundToNearestHalfSaferUP2 (input.x), RoundToNearestHalfSaferUP2 (input.y), 0);
+				Scr_InventoryCraft.In.draggingGameObject.transform.position = new Vector3 (RoundToNearestWhole (input.x), RoundToNearestWhole (input.y), 0);
 			}
 			RaycastHit2D hit1 = Physics2D.Raycast(Scr_InventoryCraft.In.draggingGameObject.transform.position,Vector2.zero,1,layerBox);
 
@@ -100,9 +100,8 @@ public class Scr_Mobile_Tud : MonoBehaviour,IPointerDownHandler,IDragHandler {
 
 		}
 	}
-	public static	float RoundToNearestHalfSaferUP2(float a)
+	public static	float RoundToNearestWhole(float a)
 	{
-		a = Mathf.Round(a * 1f) / 1f;
-		return a;
+		return Mathf.Round(a);
 	}
 }
