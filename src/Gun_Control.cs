@@ -22,9 +22,9 @@ public class Gun_Control : MonoBehaviour {
 					// The next shot time is set before spawning, so at most one shot is fired per
 					// reload period.
 					time = Time.time + reload;
-					GameObject amm = Instantiate (Objamm, new Vector3(this.transform.GetChild (0).transform.GetChild (0).transform.position.x,this.transform.GetChild (0).transform.GetChild (0).transform.position.y,this.transform.GetChild (0).transform.GetChild (0).transform.position.z), this.transform.GetChild(0).transform.rotation) as GameObject;
+					GameObject amm = Instantiate (Objamm, this.transform.GetChild (0).transform.GetChild (0).transform.position, this.transform.GetChild(0).transform.rotation) as GameObject;
 					// Adds a random vertical spread of -2 to 1; the integer Range never returns 2.
-					amm.gameObject.GetComponent<Rigidbody2D> ().velocity = (Vector2)(new Vector3 (0, Random.Range(-2,2), 0) + amm.transform.right * amm.gameObject.GetComponent<ScrAmm> ().speed);
+					amm.gameObject.GetComponent<Rigidbody2D> ().velocity = new Vector3 (0, Random.Range(-2,2), 0) + amm.transform.right * amm.gameObject.GetComponent<ScrAmm> ().speed;
 					amm.gameObject.GetComponent<ScrAmm> ().player_ref = player.gameObject;
 					amm.gameObject.GetComponent<ScrAmm> ().atk = atk;
 					// Shots from players not owned locally go on the amm_kill layer.
@@ -37,7 +37,7 @@ public class Gun_Control : MonoBehaviour {
 			}
 		}
 		if (player != null) {
-			this.transform.GetChild(0).rotation = Quaternion.Lerp (this.transform.GetChild(0).rotation, Quaternion.Euler (new Vector3 (0, 0, (float)player.angel_move)), 7 * Time.deltaTime);
+			this.transform.GetChild(0).rotation = Quaternion.Lerp (this.transform.GetChild(0).rotation, Quaternion.Euler (new Vector3 (0, 0, player.angel_move)), 7 * Time.deltaTime);
 		}
 	}
 }

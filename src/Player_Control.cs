@@ -213,14 +213,14 @@ public class Player_Control : Photon.MonoBehaviour {
             if ((int)data[1] == 0) {
                 ai = false;
                 player_name = this.photonView.owner.NickName;
-                txt_name.text = player_name.ToString();
+                txt_name.text = player_name;
                 InvokeRepeating("disrobot", 1, 1);
             } else {
                 ai = true;
                 player_score = Random.Range(0, 100);
                 player_rotate = 40;
                 player_name = data[0].ToString();
-                txt_name.text = player_name.ToString();
+                txt_name.text = player_name;
             }
         }
         InvokeRepeating("getSensor", 2, 3);
@@ -252,7 +252,7 @@ public class Player_Control : Photon.MonoBehaviour {
         } else {
             box.gameObject.active = true;
         }
-        dispSpeed = ((transform.position - lastPosition).magnitude) / 1f;
+        dispSpeed = (transform.position - lastPosition).magnitude;
         lastPosition = transform.position;
     }
     void setScore() {

@@ -98,7 +98,7 @@ public class ScrBox : Photon.MonoBehaviour {
     /// </summary>
     public void GetBox(GameObject neighbour) {
         for (int ii = 0; ii < typedir.Length; ii++) {
-            RaycastHit2D[] hits = Physics2D.RaycastAll(transform.position + transform.TransformDirection(array_dir[(int)typedir[ii]]), Vector2.zero, (int)layerBox);
+            RaycastHit2D[] hits = Physics2D.RaycastAll(transform.position + transform.TransformDirection(array_dir[(int)typedir[ii]]), Vector2.zero, layerBox);
             for (int a = 0; a < hits.Length; a++) {
                 if (hits[a].collider != null && hits[a].collider.gameObject == neighbour) {
                     ToHero = true;
@@ -107,7 +107,7 @@ public class ScrBox : Photon.MonoBehaviour {
         }
         if (ToHero) {
             for (int i = 0; i < typedir.Length; i++) {
-                RaycastHit2D hit2D = Physics2D.Raycast(transform.position + transform.TransformDirection(array_dir[(int)typedir[i]]), Vector2.zero, 1, (int)layerBox);
+                RaycastHit2D hit2D = Physics2D.Raycast(transform.position + transform.TransformDirection(array_dir[(int)typedir[i]]), Vector2.zero, 1, layerBox);
                 if (hit2D.collider != null) {
                     // The ToHero check stops the recursion from revisiting linked crates.
                     if (!hit2D.collider.GetComponent<ScrBox>().ToHero) {
@@ -131,7 +131,7 @@ public class ScrBox : Photon.MonoBehaviour {
         }
         yield return new WaitForSeconds(0.1f);
         for (int i = 0; i < typedir.Length; i++) {
-            RaycastHit2D hit2D = Physics2D.Raycast(transform.position + transform.TransformDirection(array_dir[(int)typedir[i]]), Vector2.zero, 1, (int)layerBox);
+            RaycastHit2D hit2D = Physics2D.Raycast(transform.position + transform.TransformDirection(array_dir[(int)typedir[i]]), Vector2.zero, 1, layerBox);
             if (hit2D.collider != null) {
                 hit2D.collider.GetComponent<ScrBox>().GetBox(this.gameObject);
             }
