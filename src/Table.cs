@@ -34,16 +34,9 @@ public class Table : MonoBehaviour
 				// Room players' scores come from Photon's player score; bots are added separately
 				// below.
 				foreach (PhotonPlayer player in PhotonNetwork.playerList) {
-					int p = player.ID;
-					if (player.IsLocal) {
-						
-					}
 					int scoreLP = player.GetScore ();
-					// s and m are empty either way, so each entry is a leading space followed by
-					// the name.
-					string s = (player.IsMasterClient) ? string.Empty : string.Empty;
-					string m = (player.IsLocal) ? string.Empty : string.Empty;
-					string concatenatedString = string.Format ("{0} {1}", s, m + player.NickName);
+					// Each entry is a leading space followed by the name.
+					string concatenatedString = string.Format (" {0}", player.NickName);
 					
 					ss.Add (new Table_score (){info_player = concatenatedString,score = scoreLP});
 				}
@@ -56,9 +49,7 @@ public class Table : MonoBehaviour
 					if(go[i].GetComponent<Player_Control>().ai==true)
 					{
 						int scoreLP = go [i].GetComponent<Player_Control> ().player_score;
-						string s = (false) ? string.Empty : string.Empty;
-						string m = (false) ? string.Empty : string.Empty;
-						string concatenatedString = string.Format ("{0} {1}", s, m+go [i].GetComponent<Player_Control> ().player_name);
+						string concatenatedString = string.Format (" {0}", go [i].GetComponent<Player_Control> ().player_name);
 						
 						ss.Add (new Table_score (){info_player = concatenatedString,score = scoreLP});
 					}		
@@ -81,7 +72,6 @@ public class Table : MonoBehaviour
 		
 				// Leftover rows are cleared so players who left do not linger on the board.
 				for (; j< info_player_obj.Length; j++) {
-					info_player_obj [j].GetComponent<Text> ().text = string.Empty;
 					info_player_obj [j].GetComponent<Text> ().text = string.Empty;
 				}
 			} else {

@@ -9,12 +9,10 @@ using UnityEngine.UI;
 /// </summary>
 public class save_dataphp : MonoBehaviour {
     public Text tScore;
-    string gg;
     // Use this for initialization
     void Start () {
 
         StartCoroutine(GetText());
-        gg = "https://scores.example/save.php?score=" + tScore.text + "&name=" + PlayerPrefs.GetString("name");
         // int.Parse throws if tScore.text is not an integer, which would skip this update.
         PlayerPrefs.SetInt("raftscore", PlayerPrefs.GetInt("raftscore") + int.Parse(tScore.text));
         Debug.Log("point"+PlayerPrefs.GetInt("raftscore"));
@@ -23,14 +21,13 @@ public class save_dataphp : MonoBehaviour {
 
    IEnumerator GetText() {
         // Both values are URL-escaped before sending. The response is only logged.
-        UnityEngine.Networking.UnityWebRequest www = UnityEngine.Networking.UnityWebRequest.Get("https://scores.example/save.php?score=" + UnityEngine.Networking.UnityWebRequest.EscapeURL(tScore.text) + "&name=" + UnityEngine.Networking.UnityWebRequest.EscapeURL(PlayerPrefs.GetString("name"))+"");
+        UnityEngine.Networking.UnityWebRequest www = UnityEngine.Networking.UnityWebRequest.Get("https://scores.example/save.php?score=" + UnityEngine.Networking.UnityWebRequest.EscapeURL(tScore.text) + "&name=" + UnityEngine.Networking.UnityWebRequest.EscapeURL(PlayerPrefs.GetString("name")));
         yield return www.SendWebRequest();
 
         if (www.isNetworkError || www.isHttpError) {
             Debug.Log(www.error);
         } else {
             Debug.Log(www.downloadHandler.text);
-            byte[] results = www.downloadHandler.data;
         }
         www.Dispose();
     }

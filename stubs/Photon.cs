@@ -25,11 +25,9 @@ public class PunRPC : Attribute { }
 public class PhotonMessageInfo { }
 
 public class PhotonPlayer {
-	public int ID;
 	public string NickName;
 	internal int score;
 	public bool IsLocal { get { return this == PhotonNetwork.player; } }
-	public bool IsMasterClient { get { return IsLocal && PhotonNetwork.inRoom; } }
 }
 
 public static class ScoreExtensions {
@@ -58,7 +56,7 @@ public class PhotonView : UnityEngine.MonoBehaviour {
 
 public static class PhotonNetwork {
 	static int lastViewID = 1000;
-	public static readonly PhotonPlayer player = new PhotonPlayer { ID = 1 };
+	public static readonly PhotonPlayer player = new PhotonPlayer();
 	public static string playerName { get { return player.NickName; } set { player.NickName = value; } }
 	public static ClientState connectionStateDetailed = ClientState.PeerCreated;
 	public static bool inRoom { get { return connectionStateDetailed == ClientState.Joined; } }

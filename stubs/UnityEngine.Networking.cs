@@ -20,8 +20,7 @@ namespace UnityEngine.Networking {
 				if (t.IsCompletedSuccessfully) {
 					isHttpError = !t.Result.IsSuccessStatusCode;
 					error = isHttpError ? "HTTP " + (int)t.Result.StatusCode : null;
-					downloadHandler.data = t.Result.Content.ReadAsByteArrayAsync().Result;
-					downloadHandler.text = System.Text.Encoding.UTF8.GetString(downloadHandler.data);
+					downloadHandler.text = t.Result.Content.ReadAsStringAsync().Result;
 				} else {
 					isNetworkError = true;
 					error = t.Exception?.GetBaseException().Message ?? "request cancelled";
@@ -34,7 +33,6 @@ namespace UnityEngine.Networking {
 	}
 	public class DownloadHandler {
 		public string text;
-		public byte[] data;
 	}
 	public class UnityWebRequestAsyncOperation : AsyncOperation { }
 }
