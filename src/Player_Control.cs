@@ -87,39 +87,39 @@ public class Player_Control : Photon.MonoBehaviour {
         // time.
         if (box.childCount == max_box) { return; }
         for (int i = 0; i < 50; i++) {
-            bool brek = false;
+            bool added = false;
             for (int ii = 0; ii < i + 1; ii++) {
                 if (ii == 0 && i == 0) {
                     continue;
                 } else if (ins_box(i, ii)) {
-                    brek = true;
+                    added = true;
                     break;
                 } else if (ins_box(i, -ii)) {
-                    brek = true;
+                    added = true;
                     break;
                 } else if (ins_box(-i, ii)) {
-                    brek = true;
+                    added = true;
                     break;
                 } else if (ins_box(-i, -ii)) {
-                    brek = true;
+                    added = true;
                     break;
                 } else if (ins_box(ii, i)) {
-                    brek = true;
+                    added = true;
                     break;
                 } else if (ins_box(ii, -i)) {
-                    brek = true;
+                    added = true;
                     break;
                 } else if (ins_box(-ii, i)) {
-                    brek = true;
+                    added = true;
                     break;
                 } else if (ins_box(-ii, -i)) {
-                    brek = true;
+                    added = true;
                     break;
                 }
             }
             // At most 50 rings are searched, so if no free cell is found within them, nothing is
             // added.
-            if (brek) { break; }
+            if (added) { break; }
         }
     }
 

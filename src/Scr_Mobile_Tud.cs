@@ -27,10 +27,10 @@ public class Scr_Mobile_Tud : MonoBehaviour,IPointerDownHandler,IDragHandler {
 		begin_point 	= eventData.position;
 	}
 	public void btnCraft(){
-		RaycastHit2D hit2D1 = Physics2D.Raycast(Scr_InventoryCraft.In.draggingGameObject.transform.position,Vector2.zero,1,layer);
+		RaycastHit2D hitBorder = Physics2D.Raycast(Scr_InventoryCraft.In.draggingGameObject.transform.position,Vector2.zero,1,layer);
 		// Parts are placed only when the marker sits over the border layer and the part's points
 		// still fit the budget.
-		if (hit2D1) {
+		if (hitBorder) {
 			Debug.Log ("hit2Dborder");
 			if (item_obj != null) {
 				Debug.Log (item_obj.name);
